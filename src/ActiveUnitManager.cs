@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ActiveUnitManager : MonoBehaviour
+{
+    public GameObject activeObject;
+
+    public void UpdateActiveObjcet(GameObject activeObject)
+    {
+        this.activeObject = activeObject;
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class HighlightMultipleUnitsCollisionCube : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    private void OnCollisionEnter(Collision collision)
+    {
+        // The cube must sit two levels under the HighlightMutlipleUnits object or this lookup
+        // fails.
+        transform.parent.transform.parent.GetComponent<HighlightMutlipleUnits>().CollisionDetected(collision);
+    }
+}
