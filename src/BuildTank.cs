@@ -29,7 +29,7 @@ public class BuildTank : MonoBehaviour
         // Looked up by name on every call, so the scene must contain an object called
         // PlayerTeamManager.
         teamManager = GameObject.Find("PlayerTeamManager");
-        teamManager.GetComponent<TeamManager>().DepleteGold(Move.cost);
+        teamManager.GetComponent<TeamManager>().DepleteGold(Move.StaticCost);
         
         // buildPosition is set by Factory.DisplayGUI, so the tank appears at the factory whose GUI
         // was opened last.
