@@ -154,7 +154,7 @@ namespace UnityEngine
         {
             EndFrame();
             held = false;
-            mouse = lastMouse = Vector3.zero;
+            mouse = lastMouse = new Vector3(Camera.ScreenWidth / 2, Camera.ScreenHeight / 2, 0);
         }
     }
 

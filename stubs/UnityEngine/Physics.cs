@@ -5,7 +5,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    /// <summary>An axis-aligned box at its object's world position, sized by the object's lossyScale.</summary>
+    /// <summary>An axis-aligned box at its object's world position, sized by the object's lossyScale; a box scaled to
+    /// nothing touches nothing.</summary>
     public abstract class Collider : Component
     {
         public bool enabled = true;
@@ -13,13 +14,14 @@ namespace UnityEngine
         internal abstract Vector3 HalfSize(Vector3 scale);
         internal virtual Vector3 Center(Vector3 scale) { return Vector3.zero; }
 
-        internal void Bounds(out Vector3 min, out Vector3 max)
+        internal bool Bounds(out Vector3 min, out Vector3 max)
         {
             Vector3 scale = transform.lossyScale, half = HalfSize(scale);
             half = new Vector3(MathF.Abs(half.x), MathF.Abs(half.y), MathF.Abs(half.z));
             Vector3 center = transform.position + Center(scale);
             min = center - half;
             max = center + half;
+            return half.x > 0 && half.y > 0 && half.z > 0;
         }
 
         internal bool HasBody()
@@ -89,8 +91,7 @@ namespace UnityEngine
             float best = float.MaxValue;
             foreach (Collider c in Colliders())
             {
-                if (c.isTrigger || c.gameObject.layer == 2) continue;
-                c.Bounds(out Vector3 min, out Vector3 max);
+                if (c.isTrigger || c.gameObject.layer == 2 || !c.Bounds(out Vector3 min, out Vector3 max)) continue;
                 float near = float.MinValue, far = float.MaxValue;
                 for (int i = 0; i < 3; i++)
                 {
@@ -152,8 +153,7 @@ namespace UnityEngine
 
         private static bool Overlap(Collider a, Collider b)
         {
-            a.Bounds(out Vector3 aMin, out Vector3 aMax);
-            b.Bounds(out Vector3 bMin, out Vector3 bMax);
+            if (!a.Bounds(out Vector3 aMin, out Vector3 aMax) || !b.Bounds(out Vector3 bMin, out Vector3 bMax)) return false;
             for (int i = 0; i < 3; i++)
                 if (aMin[i] >= bMax[i] || bMin[i] >= aMax[i]) return false;
             return true;
