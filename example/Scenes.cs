@@ -117,12 +117,10 @@ public static class Scenes
 
         // prefabs, outside the scene
         var explosion = Prefab("Explosion");
-        Add<Renderer>(explosion);
         Add<CameraFacingBillboard>(explosion);
 
         var rocketObject = Prefab("Rocket");
         rocketObject.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-        Add<Renderer>(rocketObject);
         Add<BoxCollider>(rocketObject);
         Add<AudioSource>(rocketObject);
         var rocket = Add<Rigidbody>(rocketObject);

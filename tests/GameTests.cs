@@ -173,8 +173,7 @@ public class GameTests
         Assert.Equal(195, factory.health);
         Assert.Equal(195f / 200, factory.healthBar.fillAmount);
         factory.DepleteHealth(195);
-        Play("wait 0.1");
-        Assert.True(factory != null);
+        Assert.True(GameObject.Find("LoseText") == null);
         factory.DepleteHealth(1);
         Play("wait 2.1");
         Assert.True(factory == null);

@@ -149,7 +149,7 @@ namespace UnityEngine
         /// <summary>The upper bound is excluded; Range(0, 0) gives 0.</summary>
         public static int Range(int minInclusive, int maxExclusive)
         {
-            return maxExclusive <= minInclusive ? minInclusive : random.Next(minInclusive, maxExclusive);
+            return random.Next(minInclusive, maxExclusive);
         }
     }
 
