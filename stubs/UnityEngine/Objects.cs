@@ -194,8 +194,7 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent { get { return parentTransform; } set { SetParent(value); } }
-        public void SetParent(Transform p) { SetParent(p, true); }
+        public Transform parent { get { return parentTransform; } }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 pos = position;
@@ -210,7 +209,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public Transform Find(string n) { return children.FirstOrDefault(c => c.name == n); }
         public Transform FindChild(string n) { return Find(n); }

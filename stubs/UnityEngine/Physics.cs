@@ -197,7 +197,7 @@ namespace UnityEngine.AI
         public float speed = 3.5f;
         public bool isStopped;
         private bool hasPath;
-        public Vector3 destination { get; private set; }
+        private Vector3 destination;
 
         public bool SetDestination(Vector3 target)
         {
