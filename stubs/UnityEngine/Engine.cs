@@ -86,7 +86,7 @@ namespace UnityEngine
         /// <summary>The message to every live behaviour of the object.</summary>
         internal static void SendAll(GameObject target, string name, params object[] args)
         {
-            if (target == null || !target.activeInHierarchy) return;
+            if (target == null) return;
             foreach (Behaviour b in target.components.OfType<Behaviour>().ToList())
                 if (Live(b)) Send(b, name, args);
         }

@@ -208,7 +208,7 @@ namespace UnityEngine.AI
 
         internal void Drive(float deltaTime)
         {
-            if (!hasPath || isStopped || !gameObject.activeInHierarchy) return;
+            if (!hasPath || isStopped) return;
             Vector3 position = transform.position;
             Vector3 way = new Vector3(destination.x - position.x, 0, destination.z - position.z);
             if (way.magnitude <= speed * deltaTime)
