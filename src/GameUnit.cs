@@ -59,14 +59,14 @@ public abstract class GameUnit : MonoBehaviour
     }
     
     /// <summary>
-    /// Destroy only runs once health goes below zero; exactly zero leaves the unit alive.
+    /// Destroy runs once health reaches zero.
     /// </summary>
     public virtual void DepleteHealth(int damage)
     {
         health = health - damage;
         // Fill is a 0-1 fraction, e.g. 30 of 100 health shows 0.3.
         healthBar.fillAmount = health/maxHealth;
-        if (health < 0)
+        if (health <= 0)
         {
             Destroy();
         }

@@ -159,6 +159,10 @@ public class Turret : GameUnit
     public void ObjectOutOfRange(GameObject unit)
     {
         enemiesInRange.Remove(unit); //If enemy leaves our turrets range, remove it from the list of enemies
+        if (unit == target) //a target that leaves range frees the turret to pick another
+        {
+            TankState = TankStates.Idle;
+        }
     }
     public bool CheckTargetIsInRange() //Check to see if the current target is in the list of enemies
     {

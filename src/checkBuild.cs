@@ -2,7 +2,7 @@ using UnityEngine;
     //used as a placement script for placing buildings
 public class checkBuild : MonoBehaviour {
 
-    private bool colliding;
+    private int colliding; //obstacles that the preview overlaps
     private int pointsTouchingGround;
     private bool[] pointsTouching;
     private bool allPointsOnGround;
@@ -59,7 +59,7 @@ public class checkBuild : MonoBehaviour {
         }
 
 
-        if (colliding == false && allPointsOnGround == true)
+        if (colliding == 0 && allPointsOnGround == true && GetComponent<Collider>().enabled)
         {
             gameObject.GetComponent<Renderer>().material.color = Color.green;
             if (Input.GetMouseButtonDown(0))
@@ -100,13 +100,11 @@ public class checkBuild : MonoBehaviour {
 
     void OnCollisionEnter(Collision collision)
     {
-        colliding = true;
+        colliding++;
     }
 
     void OnCollisionExit(Collision collision)
     {
-        // A single flag serves all contacts, so leaving any one collider clears it even while
-        // another still overlaps.
-        colliding = false;
+        colliding--;
     }
 }

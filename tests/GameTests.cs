@@ -107,6 +107,19 @@ public class GameTests
         Assert.Equal(2, Units("Player").Length);
         Assert.InRange(gold - Gold(), 495, 500);
         Assert.True(preview == null);
+        Box("Rock", 20, 4.5f, -13, "Untagged");
+        Play("button Factory", "mouse 220 100", "wait 0.1", "mouse 205 100", "wait 0.1", "click");
+        Assert.Equal(2, Units("Player").Length);
+        Box("Panel", 0, 10, -30, "Gui");
+        Play("mouse 150 400", "wait 0.1", "mouse 100 300", "click");
+        Assert.Equal(2, Units("Player").Length);
+    }
+
+    static void Box(string name, float x, float y, float z, string tag)
+    {
+        var box = new GameObject(name) { tag = tag };
+        box.AddComponent<BoxCollider>().size = new Vector3(4, 8, 4);
+        box.transform.position = new Vector3(x, y, z);
     }
 
     [Fact]
@@ -163,7 +176,7 @@ public class GameTests
     }
 
     [Fact]
-    public void ARocketTakesItsDamageOffAUnitThatIsDestroyedBelowZero()
+    public void ARocketTakesItsDamageOffAUnitThatIsDestroyedAtZero()
     {
         Play("button Hard", "wait 0.1");
         Factory factory = Unit<Factory>("Player");
@@ -173,8 +186,6 @@ public class GameTests
         Assert.Equal(195, factory.health);
         Assert.Equal(195f / 200, factory.healthBar.fillAmount);
         factory.DepleteHealth(195);
-        Assert.True(GameObject.Find("LoseText") == null);
-        factory.DepleteHealth(1);
         Play("wait 2.1");
         Assert.True(factory == null);
         Assert.True(GameObject.Find("LoseText") != null);
@@ -260,5 +271,12 @@ public class GameTests
         tank.ObjectOutOfRange(factory.gameObject);
         Play("wait 0.1");
         Assert.True(tank.target == null);
+        var other = new GameObject("Other") { tag = "Player" };
+        turret.ObjectInRange(factory.gameObject);
+        turret.ObjectInRange(other);
+        Play("wait 0.1");
+        turret.ObjectOutOfRange(factory.gameObject);
+        Play("wait 0.1");
+        Assert.Equal(other, turret.target);
     }
 }
