@@ -107,7 +107,7 @@ public static class Scenes
         Add<BoxCollider>(collisionCube);
         Add<Rigidbody>(collisionCube);
         Add<HighlightMultipleUnitsCollisionCube>(collisionCube);
-        Add<HighlightMutlipleUnits>(ground, h => { h.dragCube = dragCube; h.reticule = reticule; });
+        Add<HighlightMultipleUnits>(ground, h => { h.dragCube = dragCube; h.reticule = reticule; });
 
         var guiScripts = Obj("GUIScripts", null, 0, 100, 0);
         var buildUnit = Add<BuildUnit>(guiScripts);
@@ -175,7 +175,7 @@ public static class Scenes
             Add<Renderer>(probe);
             Add<BoxCollider>(probe);
             int point = i;
-            Add<CehckBuildContactCube>(probe, c => c.point = point);
+            Add<CheckBuildContactCube>(probe, c => c.point = point);
         }
         buildUnit.buildCheck = buildCheck;
         buildUnit.factory = factory;

@@ -16,8 +16,8 @@ public class HighlightMultipleUnitsCollisionCube : MonoBehaviour
 
     private void OnCollisionEnter(Collision collision)
     {
-        // The cube must sit two levels under the HighlightMutlipleUnits object or this lookup
+        // The cube must sit two levels under the HighlightMultipleUnits object or this lookup
         // fails.
-        transform.parent.transform.parent.GetComponent<HighlightMutlipleUnits>().CollisionDetected(collision);
+        transform.parent.transform.parent.GetComponent<HighlightMultipleUnits>().CollisionDetected(collision);
     }
 }

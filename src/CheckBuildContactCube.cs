@@ -3,7 +3,7 @@ using UnityEngine;
 // this cube is on the side of the build check structure 
 // it checks if it is touching the ground, every time a 
 // cube is not touching the ground the structure cant build
-public class CehckBuildContactCube : MonoBehaviour
+public class CheckBuildContactCube : MonoBehaviour
 {
     // is upper right lower left
     checkBuild parentScript;

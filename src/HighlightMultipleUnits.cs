@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class HighlightMutlipleUnits : MonoBehaviour
+public class HighlightMultipleUnits : MonoBehaviour
 {
     public GameObject dragCube;
 
