@@ -195,7 +195,7 @@ public static class Scenes
         Box(tank, 3, 2, 3);
         Add<Rigidbody>(tank);
         Add<NavMeshAgent>(tank);
-        var trigger = Obj("TiggerRigidCollider", tank);
+        var trigger = Obj("TriggerRigidCollider", tank);
         trigger.tag = tag;
         Box(trigger, 2, 1.5f, 2);
         Range(tank, 15);

@@ -4,7 +4,7 @@ public class ActiveUnitManager : MonoBehaviour
 {
     public GameObject activeObject;
 
-    public void UpdateActiveObjcet(GameObject activeObject)
+    public void UpdateActiveObject(GameObject activeObject)
     {
         this.activeObject = activeObject;
     }

@@ -15,13 +15,13 @@ public class RangeCollider : MonoBehaviour
     }
 
     /// <summary>
-    /// A hit on a child named TiggerRigidCollider is reported as its parent, so receivers get the
+    /// A hit on a child named TriggerRigidCollider is reported as its parent, so receivers get the
     /// unit root.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
 
-        if (other.name == "TiggerRigidCollider")
+        if (other.name == "TriggerRigidCollider")
         {
             // Goes to this object and its parents; if none have ObjectInRange, Unity logs an
             // error.
@@ -35,7 +35,7 @@ public class RangeCollider : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if (other.name == "TiggerRigidCollider")
+        if (other.name == "TriggerRigidCollider")
         {
             SendMessageUpwards("ObjectOutOfRange", other.gameObject.transform.parent.gameObject);
         }

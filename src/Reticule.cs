@@ -153,7 +153,7 @@ public class Reticule : MonoBehaviour
             {
                 units.Remove(unit);
             }
-            else if (unit.name == "TiggerRigidCollider"
+            else if (unit.name == "TriggerRigidCollider"
                     && unit.tag != "Enemy")
             {
                 unit.transform.parent.GetComponent<GameUnit>().ActivateObject();
