@@ -114,8 +114,7 @@ public class Factory : GameUnit
     /// </summary>
     public GameObject CreateUnit()
     {
-        GameObject newTank = Instantiate(tank, transform.position, Quaternion.identity);
-        return newTank;
+        return Instantiate(tank, transform.position, Quaternion.identity);
     }
 
     void Update()

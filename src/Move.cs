@@ -103,7 +103,7 @@ public class Move : GameUnit
 
     void FireRocket(Vector3 direction) //function for firing rockets
     {
-        Rigidbody rock = Instantiate(rocket, transform.position + firePosition, Quaternion.Euler(transform.rotation.eulerAngles.x+180, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z)) as Rigidbody;//instantiation of the rocket
+        Rigidbody rock = Instantiate(rocket, transform.position + firePosition, Quaternion.Euler(transform.rotation.eulerAngles.x+180, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z));//instantiation of the rocket
         Vector3 vel = (direction - (transform.position + firePosition)).normalized;//vector 3 normalize velocity of the rocket
         rock.velocity = vel * 50;//rocket velocity
     }

@@ -84,7 +84,7 @@ public class Turret : GameUnit
     {
             // Adding 180 to the x angle turns the spawned rocket over, presumably so its model
             // points along the shot.
-            Rigidbody rock = Instantiate(rocket, transform.position + firePosition, Quaternion.Euler(transform.rotation.eulerAngles.x+180, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z)) as Rigidbody;//instantiation of the rocket
+            Rigidbody rock = Instantiate(rocket, transform.position + firePosition, Quaternion.Euler(transform.rotation.eulerAngles.x+180, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z));//instantiation of the rocket
             Vector3 vel = (direction - (transform.position + firePosition)).normalized;//vector 3 normalize velocity of the rocket
             // The shot aims at the target's position at firing time, at 50 units per second, and
             // does not follow a moving target.

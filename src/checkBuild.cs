@@ -25,10 +25,9 @@ public class checkBuild : MonoBehaviour {
 
         if (Physics.Raycast(ray, out hit))
         {
-            Vector3 temp = new Vector3(0, radius, 0);
             // The preview is raised by radius so it sits on the hit point rather than sinking into
             // it.
-            transform.position = hit.point + temp;
+            transform.position = hit.point + new Vector3(0, radius, 0);
             // Over GUI the preview and its collider are hidden so the cursor can be used on the
             // interface.
             if (hit.collider.gameObject.tag == "Gui")
