@@ -46,10 +46,10 @@ public class Reticule : MonoBehaviour
             // move reticule to the pos, 
             Vector3 offset = new Vector3(0f,0.5f,0f);
             // Lifted half a unit so the reticule sits above the surface it hits.
-            Vector3 add = hit.point + offset;
-            transform.position = add;
+            Vector3 position = hit.point + offset;
+            transform.position = position;
             
-            reticulePosition = add;
+            reticulePosition = position;
             // Over the GUI the 3D reticule is hidden so the normal cursor is used for the buttons.
             if (hit.collider.gameObject.tag == "Gui")
             {   

@@ -10,8 +10,8 @@ public class TeamManager : MonoBehaviour {
 	private List<GameObject> enemyUnits; //all the units of the enemy
 	public Canvas endOfLevel;   //end of level screen
 	private float timeStamp;    //used to delay incrementing gold
-	private int maxUnits;   //max units present in map
-	private int most;   //most enemies present in map
+	private int totalUnits;   //units that joined the team in total
+	private int totalEnemyUnits;   //enemies that joined in total
 	private int gold;   //gold count 
 	private int maxEnemyUnits;  //max enemies present in map
 	private float coolDownTime = 1f; //initial timestamp for gold increase
@@ -67,17 +67,17 @@ public class TeamManager : MonoBehaviour {
 	public void AddUnitToTeam(GameObject unit) 
 	{
 		units.Add(unit);    //add unit to list
-		maxUnits = maxUnits + 1;    //max units is increased
-		Debug.Log ("number of units:" + maxUnits);  //max units mssg sent
+		totalUnits = totalUnits + 1;    //total units is increased
+		Debug.Log ("number of units:" + totalUnits);  //total units mssg sent
 		UpdateGui ();   //update gui
 	}
 	public void AddEnemyUnit(GameObject unit)   //same as addunittoteam except for enemies
 	{
-		// most counts every enemy ever added and never goes down, so it doubles as the spawn total
-		// for the kills stat.
-		most = most + 1;
+		// totalEnemyUnits counts every enemy ever added and never goes down, so it doubles as the
+		// spawn total for the kills stat.
+		totalEnemyUnits = totalEnemyUnits + 1;
 		enemyUnits.Add (unit);
-		Debug.Log ("max number of Enemies:" + most);
+		Debug.Log ("max number of Enemies:" + totalEnemyUnits);
 		UpdateGui ();
 	}
 	public void RemoveEnemyUnit(GameObject unit)
@@ -142,8 +142,8 @@ public class TeamManager : MonoBehaviour {
 		Debug.Log("Time:" + (endTime - startTime));
 		endOfLevel.transform.Find ("Time").GetComponent<UnityEngine.UI.Text> ().text = "Time " + minutes + ":" + seconds;   //time is applaed to the stats
 		// Example: 6 enemies spawned and 2 left gives 4 destroyed.
-		int enemiesKilled = most - enemyUnits.Count;    //enemies killed are enemies spawned in total - enemies on the map   
-		int unitsLost = maxUnits - units.Count; //units lost in total - units remaing
+		int enemiesKilled = totalEnemyUnits - enemyUnits.Count;    //enemies killed are enemies spawned in total - enemies on the map   
+		int unitsLost = totalUnits - units.Count; //units lost in total - units remaing
 		string difficulty = string.Empty;   //get difficulty string
 		GameObject state = GameObject.Find ("StateManager");    
 		// Lower difficulty numbers are harder and start with less gold, matching the amounts set
